@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace CustomCode
+{
+    public delegate void EmptyEventHandler();
+}
