@@ -59,7 +59,7 @@ public class A12KeysSounderScr : MonoBehaviour {
 			}
 		}
 		
-		audio.volume=V_vol_1;
+		audio.volume=V_vol*V_vol_1;
 	}
 	
 	
