@@ -53,7 +53,8 @@ namespace UnityEngine
 				foreach (Component c in Components())
 					if (c is MonoBehaviour && ((MonoBehaviour)c).started && c.gameObject.activeInHierarchy) Call(c, pass);
 			foreach (GameObject g in destroyed) {
-				if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform); else roots.Remove(g);
+				g.transform.parent = null;
+				roots.Remove(g);
 			}
 			destroyed.Clear();
 			if (pendingLevel >= 0) Load(pendingLevel);
