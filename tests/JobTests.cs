@@ -88,7 +88,7 @@ public class JobTests : GameTest {
 		Assert.True(Get<MainGameScript>("UI Root").isActive());
 		Assert.Equal(1, Get<UIWidget>("DownerPanel4_10_BG").alpha, 3);
 		Assert.Equal(0, Get<UIWidget>("DownerPanel_BG").alpha, 3);
-		Assert.Equal(0, Get<UIPanel>("DownerPanel").topAnchor.absolute + 100);
+		Assert.Equal(-100, Get<UIPanel>("DownerPanel").topAnchor.absolute);
 	}
 
 	[Fact]

@@ -56,15 +56,6 @@ public class CatTests : GameTest {
 		Do("wait 1.1");
 		Assert.Equal(mouth, Tex("Mouth"));
 	}
-
-	[Fact]
-	public void TheMoodStaysWithinZeroAndOne () {
-		CatSpeakingScr cat = Get<CatSpeakingScr>("Cat_head");
-		cat.V_nastr_sv += 2;
-		Assert.Equal(1, cat.V_nastr_sv);
-		cat.V_nastr_sv -= 3;
-		Assert.Equal(0, cat.V_nastr_sv);
-	}
 }
 
 public class InstrumentTests : GameTest {

@@ -41,10 +41,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class TextAsset : Object
-	{
-		public string text;
-	}
+	public class TextAsset : Object { }
 
 	public static class Resources
 	{
@@ -52,7 +49,7 @@ namespace UnityEngine
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", path);
 			if (!Directory.Exists(dir)) return new Object[0];
 			return Directory.GetFiles(dir).OrderBy(f => f)
-				.Select(f => (Object)new TextAsset { name = Path.GetFileNameWithoutExtension(f), text = File.ReadAllText(f) }).ToArray();
+				.Select(f => (Object)new TextAsset { name = Path.GetFileNameWithoutExtension(f) }).ToArray();
 		}
 	}
 
