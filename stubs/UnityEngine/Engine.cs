@@ -16,7 +16,7 @@ namespace UnityEngine
 		internal static int holdAwake;
 		internal static int pendingLevel = -1;
 		static readonly List<KeyValuePair<string, Action>> levels = new List<KeyValuePair<string, Action>>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static bool justLoaded;
 
 		// The player registers its levels in order: level 0 first.
@@ -43,14 +43,16 @@ namespace UnityEngine
 			if (justLoaded) justLoaded = false; else Time.timeSinceLevelLoad += Time.deltaTime;
 			Input.NextFrame();
 			Microphone.Tick();
-			foreach (Component c in Components()) if (c is AudioSource) ((AudioSource)c).Advance(Time.deltaTime);
-			foreach (Component c in Components())
+			// Objects made during the frame are not started, so one list of the frame's components serves every pass.
+			List<Component> all = Components();
+			foreach (Component c in all) if (c is AudioSource) ((AudioSource)c).Advance(Time.deltaTime);
+			foreach (Component c in all)
 				if (c is MonoBehaviour && !((MonoBehaviour)c).started) {
 					((MonoBehaviour)c).started = true;
 					Call(c, "Start");
 				}
 			foreach (string pass in new[] { "FixedUpdate", "Update", "OnGUI" })
-				foreach (Component c in Components())
+				foreach (Component c in all)
 					if (c is MonoBehaviour && ((MonoBehaviour)c).started && c.gameObject.activeInHierarchy) Call(c, pass);
 			foreach (GameObject g in destroyed) {
 				g.transform.parent = null;
@@ -93,10 +95,9 @@ namespace UnityEngine
 		}
 
 		static void Call (Component c, string name) {
-			string key = c.GetType().FullName + "." + name;
 			MethodInfo m;
-			if (!methods.TryGetValue(key, out m))
-				methods[key] = m = c.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
+			if (!methods.TryGetValue((c.GetType(), name), out m))
+				methods[(c.GetType(), name)] = m = c.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
 			if (m != null) Call(c, m, null);
 		}
 
