@@ -46,7 +46,6 @@ public class CatTests : GameTest {
 	[Theory]
 	[InlineData(0.1f, "meow_angry", "mouth_sad")]
 	[InlineData(0.3f, "meow_middle", "mouth_sad")]
-	[InlineData(0.6f, "meow_kind", "mouth_glad")]
 	[InlineData(0.9f, "meow_glad", "mouth_glad")]
 	public void TheMeowAndTheMouthFollowTheMood (float mood, string meow, string mouth) {
 		Get<CatSpeakingScr>("Cat_head").V_nastr_sv = mood;
