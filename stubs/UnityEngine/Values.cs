@@ -47,7 +47,7 @@ namespace UnityEngine
 		public static void LogException (Exception exception) { Console.WriteLine("Exception: " + exception); }
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
+	public enum ScreenOrientation { Unknown, Landscape = 3 }
 
 	public static class Screen
 	{
