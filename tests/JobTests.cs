@@ -1,4 +1,7 @@
 // One short test a job of shared/JOBS.md, run the way the player runs it.
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +13,13 @@ public class JobTests : GameTest {
 		Assert.Equal(-1, Screen.sleepTimeout);
 		Assert.NotNull(GameObject.Find("UI Root"));
 		Assert.Null(GameObject.Find("Start"));
+		// Unity binds a script to a scene object by its file: each one's file bears its class's name.
+		string src = Path.Combine(Path.GetDirectoryName(Here()), "..", "src");
+		foreach (Type t in typeof(Strt).Assembly.GetTypes())
+			if (t.IsSubclassOf(typeof(MonoBehaviour))) Assert.Single(Directory.GetFiles(src, t.Name + ".cs", SearchOption.AllDirectories));
 	}
+
+	static string Here ([CallerFilePath] string path = "") { return path; }
 
 	[Fact]
 	public void TheCatRepeatsARecordedVoice () {
