@@ -170,7 +170,7 @@ public class SettingsTests : GameTest {
 		Assert.Equal(0.5f, pan.Value);
 		Do("press PanSlider/VerticalSliderB_button");
 		Assert.Equal(0, pan.Value);
-		pan.SetVolue(-1);
+		pan.SetValue(-1);
 		Do("wait 0.02");
 		Assert.Equal(-1, PlayerPrefs.GetFloat("Pan"));
 		Restart();

@@ -18,7 +18,7 @@ public class SliderMainScript : MonoBehaviour {
 
 	void Awake () {
 		if (Str_par.Length > 0) {
-			SetVolue(PlayerPrefs.GetFloat(Str_par));
+			SetValue(PlayerPrefs.GetFloat(Str_par));
 		}
 		if (isHideButton) {
 			Destroy(this.transform.FindChild("VerticalSliderB_button").gameObject);
@@ -59,7 +59,7 @@ public class SliderMainScript : MonoBehaviour {
 		}
 	}
 
-	public void SetVolue (float NewValue) {
+	public void SetValue (float NewValue) {
 		Value = NewValue;
 		if (isMute) {
 			this.transform.FindChild("VerticalSliderB_slider").GetComponent<UISlider>().value = Mathf.Pow(Value, 0.5714286f);
