@@ -102,7 +102,7 @@ namespace CustomCode
             CheckOrientation();
 	}
         void CheckOrientation(){
-            if (CurrentOrientation == 0 || CurrentOrientation != Screen.orientation)
+            if (CurrentOrientation == ScreenOrientation.Unknown || CurrentOrientation != Screen.orientation)
             {
                 CurrentOrientation = Screen.orientation;
                 if (OrientationChangeEvent != null)
