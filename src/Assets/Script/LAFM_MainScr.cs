@@ -146,7 +146,7 @@ public class LAFM_MainScr : MonoBehaviour {
 		    	    for (int i = 0; i< sample_size;i++){
 		    	        sum += w1[i]*w1[i];
 		    	    }
-		    	    float vol = Mathf.Log10(Mathf.Sqrt(sum /(float)sample_size) +1) * 20;
+		    	    float vol = Mathf.Log10(Mathf.Sqrt(sum /sample_size) +1) * 20;
 					if (vol > 1){
 						vol = 1;}
 					if (average_volume < vol){

@@ -21,7 +21,7 @@ public class A12KeysSounderScr : MonoBehaviour {
 				new_clip=null;
 				
 			} else {
-				V_vol=(float)V_back/(float)V_back_max;
+				V_vol=(float)V_back/V_back_max;
 			}
 			
 		}
