@@ -63,8 +63,7 @@ public class MiniGameScr : MonoBehaviour {
 	}
 	
 	void CreateBall(GameObject Obj_par){
-		Vector3 is_nothing = new Vector3 (0,0,0);
-		GameObject newObj = Instantiate(Obj_ball,is_nothing,Quaternion.identity) as GameObject;
+		GameObject newObj = Instantiate(Obj_ball,new Vector3 (0,0,0),Quaternion.identity) as GameObject;
 		newObj.transform.parent = Obj_par.transform;
 		
 		newObj.transform.localScale = new Vector3(1,1,1);

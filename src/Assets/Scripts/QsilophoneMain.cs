@@ -10,9 +10,8 @@ public class QsilophoneMain : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Vector3 V_localsnd = new Vector3(0, 0, 0);
 		for (int i = 0; i < Obj_snd.Length; i++) {
-			GameObject Obj_snd_tmp = Instantiate (Obj_sounder, V_localsnd, Quaternion.identity) as GameObject;
+			GameObject Obj_snd_tmp = Instantiate (Obj_sounder, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 			Obj_snd_tmp.transform.parent = Obj_sounder.transform.parent;
 			Obj_snd_tmp.transform.localScale = new Vector3(1, 1, 1);
 			Obj_snd_tmp.transform.localPosition = new Vector3(0, 0, 0);

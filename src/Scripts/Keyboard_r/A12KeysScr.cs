@@ -130,9 +130,8 @@ public class A12KeysScr : MonoBehaviour {
 		float V_white_key_X_size=1.0f/7;
 		
 		for (int i=0; i<7; i++) {
-			Vector3 v_position=new Vector3(0, 0, 0);
 			
-			GameObject key= Instantiate(Obj_11, v_position, Quaternion.identity) as GameObject;
+			GameObject key= Instantiate(Obj_11, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 			
 			Obj_keys[i]=key;
 			key.transform.parent=Obj_1.transform;
@@ -188,8 +187,7 @@ public class A12KeysScr : MonoBehaviour {
 			
 			if (i!=2 && i!=6) {
 			
-				Vector3 v_position=new Vector3(0, 0, 0);
-				GameObject key= Instantiate(Obj_11, v_position, Quaternion.identity) as GameObject;
+				GameObject key= Instantiate(Obj_11, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 				key.transform.parent=Obj_1.transform;
 				key.transform.localScale=new Vector3(1, 1, 1);
 				key.GetComponent<UITexture>().SetAnchor(Obj_1.transform);
@@ -268,8 +266,7 @@ public class A12KeysScr : MonoBehaviour {
 		Obj_sounder[0]=Obj_1.transform.FindChild("12Keys_sounder_element").gameObject;
 		
 		for (int i=1; i<Obj_sounder.Length; i++) {
-			Vector3 v_position=new Vector3(0, 0, 0);
-			GameObject key= Instantiate(Obj_sounder[0], v_position, Quaternion.identity) as GameObject;
+			GameObject key= Instantiate(Obj_sounder[0], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 			Obj_sounder[i]=key;
 			key.transform.parent=Obj_1.transform;
 			key.transform.localScale=new Vector3(1, 1, 1);		
