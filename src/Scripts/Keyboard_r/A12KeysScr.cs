@@ -124,20 +124,20 @@ public class A12KeysScr : MonoBehaviour {
 			isKeyboard=true;
 		}
 		
-		GameObject Obj_1= transform.FindChild("12Keys_anchor").gameObject;
-		GameObject Obj_11=Obj_1.transform.FindChild("12Keys_key").gameObject;
+		GameObject Obj_anchor= transform.FindChild("12Keys_anchor").gameObject;
+		GameObject Obj_key_template=Obj_anchor.transform.FindChild("12Keys_key").gameObject;
 		
 		float V_white_key_X_size=1.0f/7;
 		
 		for (int i=0; i<7; i++) {
 			
-			GameObject key= Instantiate(Obj_11, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+			GameObject key= Instantiate(Obj_key_template, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 			
 			Obj_keys[i]=key;
-			key.transform.parent=Obj_1.transform;
+			key.transform.parent=Obj_anchor.transform;
 			key.transform.localScale=new Vector3(1, 1, 1);
 			
-			key.GetComponent<UITexture>().SetAnchor(Obj_1.transform);
+			key.GetComponent<UITexture>().SetAnchor(Obj_anchor.transform);
 			
 			key.GetComponent<UITexture>().leftAnchor.relative=i*V_white_key_X_size;
 			key.GetComponent<UITexture>().rightAnchor.relative=(i+1)*V_white_key_X_size;
@@ -187,10 +187,10 @@ public class A12KeysScr : MonoBehaviour {
 			
 			if (i!=2 && i!=6) {
 			
-				GameObject key= Instantiate(Obj_11, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
-				key.transform.parent=Obj_1.transform;
+				GameObject key= Instantiate(Obj_key_template, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+				key.transform.parent=Obj_anchor.transform;
 				key.transform.localScale=new Vector3(1, 1, 1);
-				key.GetComponent<UITexture>().SetAnchor(Obj_1.transform);
+				key.GetComponent<UITexture>().SetAnchor(Obj_anchor.transform);
 				
 				key.GetComponent<UITexture>().leftAnchor.relative=(i+1)*V_white_key_X_size-V_white_key_X_size*V_black_size_x/2;
 				key.GetComponent<UITexture>().rightAnchor.relative=(i+1)*V_white_key_X_size+V_white_key_X_size*V_black_size_x/2;
@@ -260,15 +260,15 @@ public class A12KeysScr : MonoBehaviour {
 			transform.FindChild("12Keys_anchor_Help").FindChild("12Keys_anchor_HelpPanel").gameObject.SetActive(false);
 		}
 		
-		Destroy(Obj_11);
+		Destroy(Obj_key_template);
 		
-		Obj_1= transform.FindChild("12Keys_sounder_anchor").gameObject;
-		Obj_sounder[0]=Obj_1.transform.FindChild("12Keys_sounder_element").gameObject;
+		Obj_anchor= transform.FindChild("12Keys_sounder_anchor").gameObject;
+		Obj_sounder[0]=Obj_anchor.transform.FindChild("12Keys_sounder_element").gameObject;
 		
 		for (int i=1; i<Obj_sounder.Length; i++) {
 			GameObject key= Instantiate(Obj_sounder[0], new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 			Obj_sounder[i]=key;
-			key.transform.parent=Obj_1.transform;
+			key.transform.parent=Obj_anchor.transform;
 			key.transform.localScale=new Vector3(1, 1, 1);		
 		}
 	}	
