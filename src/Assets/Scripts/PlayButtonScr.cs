@@ -3,7 +3,7 @@ using UnityEngine;
 public class PlayButtonScr : MonoBehaviour {
 
 	float V_a;
-	bool isA;
+	bool isAvailable;
 
 	public Texture Tex_on;
 	Texture Tex_off;
@@ -23,16 +23,16 @@ public class PlayButtonScr : MonoBehaviour {
 
 	void Update () {
 		if (GameObject.Find("UI Root").GetComponent<LAFM_MainScr>().isRecording_sv) {
-			isA = false;
+			isAvailable = false;
 			if (V_a > 0) {
 				V_a -= 0.05f;
 			}
 			this.GetComponent<UIWidget>().alpha = V_a;
 		} else {
 			if ((GameObject.Find("Cat_head").audio.clip != null)&&(GameObject.Find("RecordButton").GetComponent<UIWidget>().alpha < 0.1f)) {
-				isA = true;
+				isAvailable = true;
 			}
-			if (isA) {
+			if (isAvailable) {
 				if (V_a < 1) {
 					V_a += 0.05f;
 				}
@@ -51,7 +51,7 @@ public class PlayButtonScr : MonoBehaviour {
 	}
 
 	void OnPress (bool pressed) {
-		if ((pressed)&&(isA)&&(this.GetComponent<UIWidget>().alpha >= 0.95f)) {
+		if ((pressed)&&(isAvailable)&&(this.GetComponent<UIWidget>().alpha >= 0.95f)) {
 			if (!GameObject.Find("Cat_head").audio.isPlaying) {
 				GameObject.Find("Cat_head").audio.Play();
 				GameObject.Find("RecordButton").GetComponent<LAFM_ButtonSample>().V_state = 2;
