@@ -138,10 +138,10 @@ public class LAFM_MainScr : MonoBehaviour {
  
 			if (isVolAnalyze){
 				 	position = Microphone.GetPosition(deviceName);
-	 		        int postag = position - sample_size;
-		 		    if (postag < 0){postag = postag + _clip.samples;}
+	 		        int window_start = position - sample_size;
+		 		    if (window_start < 0){window_start = window_start + _clip.samples;}
 		    	    float[] w1 = new float[sample_size];
-		   	     	_clip.GetData(w1, postag);
+		   	     	_clip.GetData(w1, window_start);
 	  			    float sum = 0;	
 		    	    for (int i = 0; i< sample_size;i++){
 		    	        sum += w1[i]*w1[i];
@@ -231,14 +231,14 @@ public class LAFM_MainScr : MonoBehaviour {
 				}
 			}else{
 				if (start_pos != -1 && i > 100){
-					float z1 = 0;
+					float next_nonzero = 0;
 					for(int j = 0;i + j < w_old.Length;j ++){
 						if (w_old[i+j] != 0){
-							z1 = w_old[i+j];
+							next_nonzero = w_old[i+j];
 							break;
 						}
 					}
-					if (z1 == 0){
+					if (next_nonzero == 0){
 						end_pos = i;
 						break;
 					}
