@@ -1,4 +1,4 @@
-// The rules, branches and error paths that the jobs rest on.
+// The rules, branches and error paths that the features rest on.
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;

@@ -1,11 +1,11 @@
-// One short test a job of shared/JOBS.md, run the way the player runs it.
+// One short test a feature of the game, run the way the player runs it.
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
-public class JobTests : GameTest {
+public class FeatureTests : GameTest {
 
 	[Fact]
 	public void StartKeepsTheScreenAwakeAndLoadsTheMainScene () {
